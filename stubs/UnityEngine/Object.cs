@@ -41,6 +41,7 @@ namespace UnityEngine
                 }
                 if (c is MonoBehaviour b) b.awoken = b.started = false;
                 if (c is Animator a) a.parameters = new Dictionary<string, object>();
+                if (c is Renderer r) r.material = new Material();
             }
             copy.transform.position = position;
             copy.transform.rotation = rotation;
