@@ -57,10 +57,11 @@ public static class Game
                 Input.scroll = x;
                 break;
             case "send" when w.Length >= 3:
-                var obj = GameObject.Find(string.Join(" ", w[1..^1]));
+                var name = string.Join(" ", w[1..^1]);
+                var obj = GameObject.Find(name);
                 if (obj == null || !obj.SendMessage(w[^1]))
                 {
-                    Console.WriteLine("no " + w[^1] + " on an active " + string.Join(" ", w[1..^1]));
+                    Console.WriteLine("no " + w[^1] + " on an active " + name);
                     return;
                 }
                 if (quit) return;
@@ -88,14 +89,16 @@ public static class Game
                 var fields = c is MonoBehaviour ? c.GetType().GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly) : new System.Reflection.FieldInfo[0];
                 foreach (var f in fields.Where(f => f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)))
                 {
-                    text += $" {f.Name}={(f.GetValue(c) is float v ? v.ToString("0.###") : f.GetValue(c))}";
+                    text += $" {f.Name}={Plain(f.GetValue(c))}";
                 }
                 if (c is SpriteRenderer r && r.sprite != null) text += " sprite=" + r.sprite.name;
                 if (c is Renderer m && m.material.offsets.Count > 0) text += " offset=" + m.material.GetTextureOffset("_MainTex");
-                if (c is Animator a) text += string.Concat(a.parameters.Select(p => $" {p.Key}={(p.Value is float v ? v.ToString("0.###") : p.Value)}"));
+                if (c is Animator a) text += string.Concat(a.parameters.Select(p => $" {p.Key}={Plain(p.Value)}"));
                 if (c is Camera cam) text += " orthographicSize=" + cam.orthographicSize;
             }
             Console.WriteLine(text);
         }
     }
+
+    static object Plain(object value) => value is float v ? v.ToString("0.###") : value;
 }

@@ -84,7 +84,7 @@ namespace UnityEngine
             if (o is GameObject g) g.components.ForEach(c => c.destroyed = true);
         }
 
-        static bool Live(MonoBehaviour b) => !b.destroyed && b.gameObject.active && !b.gameObject.destroyed;
+        static bool Live(MonoBehaviour b) => !b.destroyed && b.gameObject.active;
 
         public static void Frame()
         {

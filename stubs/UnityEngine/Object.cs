@@ -35,8 +35,9 @@ namespace UnityEngine
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         var v = f.GetValue(c);
+                        int index = v is Component o ? original.components.IndexOf(o) : -1;
                         if (ReferenceEquals(v, original)) f.SetValue(c, copy);
-                        else if (v is Component o && original.components.IndexOf(o) >= 0) f.SetValue(c, copy.components[original.components.IndexOf(o)]);
+                        else if (index >= 0) f.SetValue(c, copy.components[index]);
                     }
                 }
                 if (c is MonoBehaviour b) b.awoken = b.started = false;
