@@ -200,14 +200,14 @@ public class GroundTile : MonoBehaviour
    {
         GroundTile bottomOne = this ;
         // Walks down through at most 20 stalk tiles to find the lowest; a missing neighbour below
-        // makes GetBottomNeighbor return null and the call throws.
-        for (int i = 0; bottomOne.GetBottomNeighbor().tileType == GroundTileType.Stalk && i < 20; bottomOne = bottomOne.GetBottomNeighbor(), i++)
+        // ends the walk.
+        for (int i = 0; bottomOne.GetBottomNeighbor() != null && bottomOne.GetBottomNeighbor().tileType == GroundTileType.Stalk && i < 20; bottomOne = bottomOne.GetBottomNeighbor(), i++)
         {
 
         }
 
 
-        if(bottomOne.GetBottomNeighbor().tileType == GroundTileType.Seed)
+        if(bottomOne.GetBottomNeighbor() != null && bottomOne.GetBottomNeighbor().tileType == GroundTileType.Seed)
         {
             bottomOne.GetBottomNeighbor().TryToGrowStalk(plantControl, topTile);
         }

@@ -41,9 +41,8 @@ public class PlayerController : MonoBehaviour
 
 	void MillAbout()
 	{
-		// Uses fixedDeltaTime inside Update, so the countdown runs per frame at a fixed step
-		// rather than real time.
-		timer = timer - Time.fixedDeltaTime;
+		// Counts down in scaled time, so it runs at any frame rate and stops while paused.
+		timer = timer - Time.deltaTime;
 		if(timer < 0)
 		{
 			// Int Range gives a whole number from 3 to 9 seconds.

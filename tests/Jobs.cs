@@ -190,13 +190,14 @@ public class Jobs
     [Fact]
     public void PauseResumeRestartAndExit()
     {
-        Run("key Escape", "right 10");
+        Run("key Escape", "right 10", "wait 500");
         Assert.Equal(0, Time.timeScale);
         Assert.NotNull(Obj("Menu"));
         Assert.Equal(5, Obj("Dudeling1").transform.position.x, 3);
         Run("key Escape", "right 10");
         Assert.Null(Obj("Menu"));
         Assert.True(Obj("Dudeling1").transform.position.x > 5.3f);
+        Assert.All(GameObject.FindGameObjectsWithTag("Player"), p => Assert.InRange(p.transform.position.y, 0.9f, 1f));
         Run("key Escape");
         Assert.Contains("scene Level1", Run("send PauseMenu RestartLevel"));
         Assert.Equal(1, Time.timeScale);

@@ -66,5 +66,12 @@ public class Rules
         Assert.Equal(new[] { 1f, 2f, 3f }, Stalk());
         Assert.Equal(GroundTileType.Roots, Tile("6 -1").tileType);
         Assert.Null(Obj("Dudeling2"));
+
+        // A stalk with no tile under it feeds nothing.
+        var loose = Tile("0 -2");
+        loose.tileType = GroundTileType.Stalk;
+        loose.CheckStalkForSeed(Feeder("Dudeling3"), loose);
+        Run("wait");
+        Assert.NotNull(Obj("Dudeling3"));
     }
 }
