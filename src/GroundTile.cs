@@ -62,8 +62,6 @@ public class GroundTile : MonoBehaviour
 
    public GroundTile GetBottomNeighbor()
    {
-        int layerMask = LayerMask.NameToLayer("Ground");
-
         // Starts 0.4 below centre so the ray does not hit this tile's own collider.
         RaycastHit2D hit =Physics2D.Raycast(transform.position + (Vector3.down * 0.4f), Vector2.down, 1f, 1<< LayerMask.NameToLayer("Ground") );
 
@@ -86,8 +84,6 @@ public class GroundTile : MonoBehaviour
    /// </summary>
    public void IdentifyAllNeighbors()
    {
-        int layerMask = LayerMask.NameToLayer("Ground");
-
         neighbors = new GroundTile[8];
 
         for (int i = 0; i <= 7; i++)

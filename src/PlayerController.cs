@@ -183,8 +183,6 @@ public class PlayerController : MonoBehaviour
 
 	bool IsGrounded()
 	{
-		int layerMask = LayerMask.NameToLayer("Ground");
-		
 		// The third argument here is distance, not a layer mask, so the ray length is the mask
 		// value and hits any layer; the 1.1 check limits it.
 		RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down, 1 << (LayerMask.NameToLayer("Ground")));   

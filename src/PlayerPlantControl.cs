@@ -29,7 +29,6 @@ public class PlayerPlantControl : MonoBehaviour
 		//only able to plant if not having a stack of dudelings below us
 		if(playerController.StackedDown() == 0)
 		{
-			int layerMask = LayerMask.NameToLayer("Ground");
 			RaycastHit2D hit =Physics2D.Raycast(transform.position, Vector2.down, 1f, 1<< LayerMask.NameToLayer("Ground") );
 			Debug.DrawRay(transform.position, Vector2.down, Color.green);
 
