@@ -62,8 +62,7 @@ public class CameraFollow : MonoBehaviour
 	/// </summary>
 	void FindNewTarget(Vector3 searchPos)
 	{
-		GameObject[] allCharacters;
-		allCharacters = GameObject.FindGameObjectsWithTag("Player");
+		GameObject[] allCharacters = GameObject.FindGameObjectsWithTag("Player");
 
         if (allCharacters.Length == 0)
 		{

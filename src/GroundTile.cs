@@ -130,8 +130,7 @@ public class GroundTile : MonoBehaviour
                 GameObject obj = hit.collider.gameObject;
                 if (obj.GetComponent<GroundTile>() != null)
                 {
-                    var scr = obj.GetComponent<GroundTile>();
-                    neighbors[i] = scr;
+                    neighbors[i] = obj.GetComponent<GroundTile>();
                     continue;
                 }
                 else if(obj != null)    //its a wall, treat as occupied
@@ -150,8 +149,7 @@ public class GroundTile : MonoBehaviour
    //for fertile tiles, this spawned new dudelings when planted on
    public void SpawnNewDudelings(GameObject dude, int num)
    {
-        GameObject objToSpawn = dude;
-        StartCoroutine(SpawnCoroutine(objToSpawn, num, new Vector2(transform.position.x, transform.position.y + 1)));
+        StartCoroutine(SpawnCoroutine(dude, num, new Vector2(transform.position.x, transform.position.y + 1)));
         
    }
 
@@ -174,7 +172,7 @@ public class GroundTile : MonoBehaviour
 
                 if(hit.collider != null && hit.distance <= 1f)
                 {
-                    spawnLoc = spawnLoc + new Vector2(0, 1);
+                    spawnLoc = spawnLoc + Vector2.up;
                 }
                 else 
                 {

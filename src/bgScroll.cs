@@ -14,9 +14,7 @@ public class bgScroll : MonoBehaviour
     {
         // Mathf.Repeat wraps the offset into 0 to 1, so the texture loops without the value
         // growing unbounded.
-        float Offset = Mathf.Repeat(Time.time * scrollSpeed, 1);
-
-        Vector2 offset = new Vector2(Offset, 0);
+        Vector2 offset = new Vector2(Mathf.Repeat(Time.time * scrollSpeed, 1), 0);
 
 
 
